@@ -36,7 +36,7 @@ class CodedLightInjectorDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
     if (!ModelCodedLightInjector.IsValid)
     {
-      string message = FeatureCodedLightInjectorStrings.FeatureCodedLightInjector_ConfigurationOutOfRange;
+      string message = Strings.FeatureCodedLightInjector_ConfigurationOutOfRange;
       string stackTrace = null;
       InvokeErrorMessage(message, stackTrace);                
       return result;

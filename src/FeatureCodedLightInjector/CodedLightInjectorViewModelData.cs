@@ -154,7 +154,7 @@ namespace FeatureCodedLightInjector
 
         private void UpdateParamsMinMax()
         {
-            Enabled = FeatureSet.CodedLightInjector.DefaultEnabled;
+            FeatureEnabled = FeatureSet.CodedLightInjector.DefaultEnabled;
 
             ((Parameter<bool>)Parameters[FeatureSet.CodedLightInjector.UseCrc])
                 .Value = FeatureSet.CodedLightInjector.UseCrcDefault;

@@ -71,6 +71,15 @@ namespace FeatureCodedLightInjector {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to A value of the coded light injector configuration is out of range.
+        /// </summary>
+        internal static string FeatureCodedLightInjector_ConfigurationOutOfRange {
+            get {
+                return ResourceManagerInstance.GetString("FeatureCodedLightInjector_ConfigurationOutOfRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to CRC preload value.
         /// </summary>
         internal static string CrcPreloadValueLabel {

@@ -24,7 +24,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
         };
     }
 
-    protected override void WriteEnabled2(bool enabled, NetworkNode node)
+    protected override void WriteEnabled(bool enabled, NetworkNode node)
     {
         byte data = (byte)(enabled ? 1 : 0);
 
@@ -49,10 +49,10 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadCodedLightInjector(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.Enabled].Rows.Add(message.Data[0] > 0);
+        FeatureData[FeatureSet.CodedLightInjector.Enabled].Rows.Add(message.Data[0] > 0);
     }
     #endregion
-    protected override void WriteUseRandomData2(bool enabled, NetworkNode node)
+    protected override void WriteUseRandomData(bool enabled, NetworkNode node)
     {
         byte data = (byte)(enabled ? 1 : 0);
 
@@ -77,7 +77,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadUseRandomData(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.UseRandomData].Rows.Add(message.Data[0] > 0);
+        FeatureData[FeatureSet.CodedLightInjector.UseRandomData].Rows.Add(message.Data[0] > 0);
     }
     #endregion
 
@@ -96,10 +96,10 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
         ushort highbit = message.Data[0];
         ushort symbolRate = (ushort)(message.Data[1] | (highbit << 8));
 
-        FeatureData[CodedLightInjector.SymbolRate].Rows.Add(symbolRate);
+        FeatureData[FeatureSet.CodedLightInjector.SymbolRate].Rows.Add(symbolRate);
     }
     #endregion
-    protected override void WriteDataLength2(byte modulationDepth, NetworkNode node)
+    protected override void WriteModulationDepth(byte modulationDepth, NetworkNode node)
     {
         _calculateCrc.Add((byte)CodedLightInjector.ModulationDepth, new List<byte>() {modulationDepth});
 
@@ -122,10 +122,10 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadModulationDepth(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.ModulationDepth].Rows.Add(message.Data[0]);
+        FeatureData[FeatureSet.CodedLightInjector.ModulationDepth].Rows.Add(message.Data[0]);
     }
     #endregion
-    protected override void WriteCodedLightDataBytes(byte[] data, NetworkNode node)
+    protected override void WriteCodedLightData(byte[] data, NetworkNode node)
     {
         _calculateCrc.Add((byte)CodedLightInjector.CodedLightData, data.ToList());
 
@@ -148,7 +148,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadCodedLightData(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.CodedLightData].Rows.Add(Conversion.ParseByteArrayToHexString(message.Data));
+        FeatureData[FeatureSet.CodedLightInjector.CodedLightData].Rows.Add(Conversion.ParseByteArrayToHexString(message.Data));
     }
     #endregion
 
@@ -175,11 +175,11 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadDataLength(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.DataLength].Rows.Add(message.Data[0]);
+        FeatureData[FeatureSet.CodedLightInjector.DataLength].Rows.Add(message.Data[0]);
     }
     #endregion
 
-    protected override void WriteCodedLightData(byte absRel, NetworkNode node)
+    protected override void WriteAbsRel(byte absRel, NetworkNode node)
     {
         _calculateCrc.Add((byte)CodedLightInjector.AbsRel, new List<byte>() {absRel});
 
@@ -202,7 +202,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadAbsRel(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.AbsRel].Rows.Add(message.Data[0]);
+        FeatureData[FeatureSet.CodedLightInjector.AbsRel].Rows.Add(message.Data[0]);
     }
     #endregion
 
@@ -218,11 +218,11 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadCrc(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.Crc].Rows.Add(message.Data[0]);
+        FeatureData[FeatureSet.CodedLightInjector.Crc].Rows.Add(message.Data[0]);
     }
     #endregion
 
-    protected override void WriteSymbolRate(byte crcPreloadValue, NetworkNode node)
+    protected override void WriteCrcPreloadValue(byte crcPreloadValue, NetworkNode node)
     {
         _calculateCrc.Add((byte)CodedLightInjector.CrcPreloadValue, new List<byte>() {crcPreloadValue});
 
@@ -245,10 +245,10 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadCrcPreloadValue(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.CrcPreloadValue].Rows.Add(message.Data[0]);
+        FeatureData[FeatureSet.CodedLightInjector.CrcPreloadValue].Rows.Add(message.Data[0]);
     }
     #endregion
-    protected override void ResetCrcCache()
+    protected override void OnReset()
     {
         _calculateCrc = new Dictionary<byte, List<byte>>();
     }
@@ -267,7 +267,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
         LockMemoryBank((ushort) MemoryBank.CodedLightInjector, node);
     }
 
-    protected override void WriteIpiValue(byte ipi, NetworkNode node)
+    protected override void WriteIpi(byte ipi, NetworkNode node)
     {
         _calculateCrc.Add((byte)CodedLightInjector.Ipi, new List<byte>() {ipi});
 
@@ -290,7 +290,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadIpi(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.Ipi].Rows.Add(message.Data[0]);
+        FeatureData[FeatureSet.CodedLightInjector.Ipi].Rows.Add(message.Data[0]);
     }
     #endregion
 
@@ -317,11 +317,11 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadImi(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.Imi].Rows.Add(message.Data[0]);
+        FeatureData[FeatureSet.CodedLightInjector.Imi].Rows.Add(message.Data[0]);
     }
     #endregion
 
-    protected override void WriteIpi(bool enabled, NetworkNode node)
+    protected override void WriteUseCrc(bool enabled, NetworkNode node)
     {
         byte data = (byte)(enabled ? 1 : 0);
 
@@ -346,11 +346,11 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// </summary>
     private void Callback_ReadUseCrc(CommunicationMessage message)
     {
-        FeatureData[CodedLightInjector.UseCrc].Rows.Add(message.Data[0] > 0);
+        FeatureData[FeatureSet.CodedLightInjector.UseCrc].Rows.Add(message.Data[0] > 0);
     }
     #endregion
 
-    protected override void WriteUseCrc(byte[] data, NetworkNode node)
+    protected override void WriteSymbolRate(byte[] data, NetworkNode node)
     {
         Array.Reverse(data);
 

@@ -1,0 +1,7 @@
+namespace CommLayerInterface
+{
+    public class CommunicationMessage
+    {
+        public byte[] Data { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FeatureGenerics.Interfaces
+{
+    public interface IFeatures
+    {
+        string FeatureId { get; }
+    }
+}

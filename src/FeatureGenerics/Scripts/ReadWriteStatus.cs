@@ -1,0 +1,8 @@
+namespace FeatureGenerics.Scripts
+{
+    public enum ReadWriteStatus
+    {
+        Get,
+        Set,
+    }
+}

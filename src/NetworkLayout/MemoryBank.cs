@@ -1,0 +1,7 @@
+namespace NetworkLayout
+{
+    public enum MemoryBank : ushort
+    {
+        CodedLightInjector = 204,
+    }
+}
