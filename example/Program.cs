@@ -1,4 +1,6 @@
 using System;
+using FeatureGenerics.DataHandler;
+using FeatureGenerics.Interfaces;
 using FeatureGenerics.ViewModel;
 using Stubs;
 using Utility;
@@ -6,7 +8,7 @@ using Utility;
 namespace Example
 {
     /// <summary>
-    /// Writes the arguments' values to the driver stand-in, shows its memory banks and reads the values back.
+    /// Writes the arguments' values to the driver stand-in, shows its memory banks and reads the values back, then saves and loads the feature data.
     /// </summary>
     internal static class Program
     {
@@ -32,6 +34,15 @@ namespace Example
             host.Handler.ReadConfiguration();
             Print("read", host.Handler.TempModel);
             Console.WriteLine("read equals the model: {0}", host.Handler.TempModel.EqualsViewModelFromDevice(host.Model, true, true));
+
+            IFileDataHandler fileDataHandler = (IFileDataHandler)host.Handler;
+            FeatureData featureData = fileDataHandler.GetFeatureData(true);
+            Console.WriteLine("saved {0} items at version {1}", featureData.ItemData.Count, featureData.FeatureVersion);
+            FeatureViewModel loaded = fileDataHandler.SetFeatureData(featureData, true, true);
+            if (loaded != null)
+            {
+                Print("loaded", loaded);
+            }
         }
 
         private static void Print(string title, FeatureViewModel model)

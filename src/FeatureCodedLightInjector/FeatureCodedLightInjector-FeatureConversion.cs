@@ -9,7 +9,7 @@ internal class CodedLightConversion : IFeatureConversion
     public bool ConversionPossible(FeatureData data, int targetVersion)
     {
         int version = data.FeatureVersion;
-        if (version >= 0 && version <= 1)
+        if (version >= 0 && version <= 2)
             return targetVersion != 0;
 
         return false;
