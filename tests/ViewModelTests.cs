@@ -80,6 +80,7 @@ public class ViewModelTests
 
         CodedLightInjectorViewModelData clone = (CodedLightInjectorViewModelData)model.Clone();
         Assert.Equal(2000, clone.SymbolRate.Value);
+        Assert.Equal(FeatureSet.CodedLightInjector.ModulationDepthMultiplyFactor, clone.ModulationDepthMultiplyFactor);
         Assert.True(clone.EqualsViewModelFromDevice(model, true, true));
 
         CodedLightInjectorViewModel copy = NewModel();

@@ -51,6 +51,7 @@ namespace FeatureCodedLightInjector
         {
             InitializeParameterDictionary();
             base.Copy(model);
+            ModulationDepthMultiplyFactor = model.ModulationDepthMultiplyFactor;
         }
 
         #endregion Construction

@@ -14,6 +14,7 @@ namespace Utility
                 case 0:
                     return FeatureSet.CodedLightInjector.DataLengthMin;
                 case 1:
+                    // SetAbsRel refuses a value at or above this bound
                     return FeatureSet.CodedLightInjector.AbsRelMax + 1;
                 case 3:
                     return FeatureSet.CodedLightInjector.DataLengthMax;
