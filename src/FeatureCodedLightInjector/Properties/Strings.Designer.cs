@@ -64,18 +64,12 @@ namespace FeatureCodedLightInjector {
             }
         }
         
-        internal static string UnusedResourceText {
-            get {
-                return ResourceManagerInstance.GetString(StringLookup.fl(10184), resourceCulture);
-            }
-        }
-        
         /// <summary>
         ///   Looks up a localized string similar to A value of the coded light injector configuration is out of range.
         /// </summary>
         internal static string FeatureCodedLightInjector_ConfigurationOutOfRange {
             get {
-                return ResourceManagerInstance.GetString("FeatureCodedLightInjector_ConfigurationOutOfRange", resourceCulture);
+                return ResourceManagerInstance.GetString(StringLookup.fl(10184), resourceCulture);
             }
         }
         
