@@ -39,7 +39,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
 
     protected override void SendEnabled(NetworkNode node)
     {
-        ReadMemoryBank((ushort) MemoryBank.CodedLightInjector, (byte) CodedLightInjector.Enabled, 1, Callback_ReadCodedLightInjector, node);
+        ReadMemoryBank((ushort) MemoryBank.CodedLightInjector, (byte) CodedLightInjector.Enabled, 1, Callback_ReadEnabled, node);
     }
 
     #region callback SendEnabled
@@ -47,7 +47,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
     /// <summary>
     /// Callback for SendEnabled
     /// </summary>
-    private void Callback_ReadCodedLightInjector(CommunicationMessage message)
+    private void Callback_ReadEnabled(CommunicationMessage message)
     {
         FeatureData[FeatureSet.CodedLightInjector.Enabled].Rows.Add(message.Data[0] > 0);
     }
@@ -259,7 +259,7 @@ internal class CodedLightInjectorSettings : CodedLightInjectorScript
 
         foreach (var pair in _calculateCrc.OrderBy(x=>x.Key))
         {
-            buffer.AddRange(pair.Value.ToArray());
+            buffer.AddRange(pair.Value);
         }
         var crc = Calculation.Calculate8BitPolynomialCrcWithInversedOutput(buffer.ToArray());
         UnlockMemoryBank((ushort) MemoryBank.CodedLightInjector, node);
