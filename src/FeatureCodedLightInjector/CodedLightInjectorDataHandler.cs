@@ -36,22 +36,20 @@ class CodedLightInjectorDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
     if (!ModelCodedLightInjector.IsValid)
     {
-      string message = Strings.FeatureCodedLightInjector_ConfigurationOutOfRange;
-      string stackTrace = null;
-      InvokeErrorMessage(message, stackTrace);                
+      InvokeErrorMessage(Strings.FeatureCodedLightInjector_ConfigurationOutOfRange, null);
       return result;
     }
 
     if (allowSaving)
     {
-      FeatureItemData useUseCrcItem = new FeatureItemData
+      FeatureItemData useCrcItem = new FeatureItemData
       {
         ItemName = FeatureSet.CodedLightInjector.UseCrc,
         FeatureData = new DataTable(FeatureSet.CodedLightInjector.UseCrc)
       };
-      useUseCrcItem.FeatureData.Columns.Add(FeatureSet.CodedLightInjector.UseCrc, typeof(bool));
-      useUseCrcItem.FeatureData.Rows.Add(ModelCodedLightInjector.UseCrc.Value);
-      result.ItemData.Add(useUseCrcItem.ItemName, useUseCrcItem);
+      useCrcItem.FeatureData.Columns.Add(FeatureSet.CodedLightInjector.UseCrc, typeof(bool));
+      useCrcItem.FeatureData.Rows.Add(ModelCodedLightInjector.UseCrc.Value);
+      result.ItemData.Add(useCrcItem.ItemName, useCrcItem);
 
       FeatureItemData crcInitItem = new FeatureItemData
       {
