@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using FeatureCodedLightInjector;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
